@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class HidPanel : MonoBehaviour {
+    public static System.Action ShowPanelEvent;
+}

@@ -1,0 +1,7 @@
+public class ObserverTouch {
+    public int fingerId;
+
+    public ObserverTouch(int fingerId) {
+        this.fingerId = fingerId;
+    }
+}

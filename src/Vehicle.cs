@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace ParkingGame.Gameplay {
+	public class Vehicle : MonoBehaviour {
+		public float Velocity;
+	}
+}
