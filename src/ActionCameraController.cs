@@ -125,6 +125,8 @@ public class ActionCameraController : MonoBehaviour {
 
 		//short slowmo
 		Time.timeScale = 0.8f;
+
+		OnActionCamTriggered ();
 	}
 
 	public void DisactivateActionCam(bool gameEnded)
@@ -135,13 +137,13 @@ public class ActionCameraController : MonoBehaviour {
 		if (!gameEnded) {
 			Time.timeScale = 1f;
 		}
+
+		OnActionCamDisabled ();
 	}
 
-	/// <summary>
-	/// Has no effect; time scale is reset inside DisactivateActionCam.
-	/// </summary>
 	public void ResetTimeScale ()
 	{
+		Time.timeScale = 1f;
 	}
 
 	public void HandleLevelReload()

@@ -17,10 +17,8 @@ public class ClickTest : MonoBehaviour, IPointerDownHandler ,IPointerUpHandler {
     }
     void Awake() {
         instance = this; 
-        // The parent is marked to persist across loads and then destroyed in the same frame, so
-        // the overlay does not outlive this scene; instance is still set.
+        // The parent is marked to persist, so the overlay outlives scene loads.
         DontDestroyOnLoad(transform.parent.gameObject);
-        Destroy(transform.parent.gameObject);
     }
     public void OnPointerDown(PointerEventData eventData) {
         print("鼠标点击");

@@ -49,9 +49,7 @@ public class Niu_HanHua : MonoBehaviour
                         Debug.LogError("找到未汉化对象并已汉化：" + t.gameObject.name + "\n译文：" + str + "\n原文：" + t.gameObject.GetComponent<exSpriteFont>().text);
                         GameObject go2 = Instantiate(go, t.gameObject.transform);
                         go2.name = "New Text";
-                        // This writes to the template, not to the clone made just before, so the
-                        // clone keeps the template's old text.
-                        go.GetComponent<TextMesh>().text = str;
+                        go2.GetComponent<TextMesh>().text = str;
                         // The English label is hidden so only the TextMesh shows.
                         t.gameObject.GetComponent<exSpriteFont>().enabled = false;
                         go2.transform.SetParent(t.gameObject.transform);
