@@ -13,7 +13,6 @@ ActionCameraController action = s.actionCamera;
 action.ActionCamTriggered += () => Console.WriteLine("[1] ActionCamTriggered");
 action.ActionCamDisabled += () => Console.WriteLine("[2] ActionCamDisabled");
 void Cameras(string job) => Console.WriteLine($"[{job}] action camera {action.cam.enabled}, car camera {s.carCamera.enabled}, cab camera {s.cabCamera.enabled}, time scale {Time.timeScale}; at {action.transform.position} facing {action.transform.forward}");
-void Shot() { s.Exit(s.inTrigger); s.Enter(s.inTrigger); }
 string Markers(ActionCameraTriggerController trigger) => string.Join(" ", trigger.GetComponentsInChildren<DrawBounds>().Select(m => $"{m.name} {m.transform.position} size {m.bounds.size}"));
 
 s.Send("Start");
@@ -28,31 +27,31 @@ Cameras("2 at 3 s");
 Time.time = 5.5f;
 s.Send("Update");
 Cameras("2 at 5.5 s");
-Shot();
+s.EnterAgain();
 s.Enter(s.outTrigger);
 Cameras("2 out-trigger");
 
 // 3. Game events.
-Shot();
+s.EnterAgain();
 Vehicle newVehicle = s.Make("New Vehicle", null, new Vector3(50, 100, 0)).AddComponent<Vehicle>();
 newVehicle.Velocity = 10;
 s.game.Vehicle = newVehicle;
 s.game.OnLevelLoaded();
 Cameras("3 LevelLoaded");
-Shot();
+s.EnterAgain();
 s.Send("Update");
 Cameras("3 looks at the new vehicle");
 s.game.OnGameRestart();
 Cameras("3 GameRestart");
-Shot();
+s.EnterAgain();
 s.crash.OnShouldGameEnd(CrashHandling.CrashHandlingResult.EndGame);
 Cameras("3 ShouldGameEnd EndGame");
 action.ResetTimeScale();
 Cameras("3 ResetTimeScale");
-Shot();
+s.EnterAgain();
 s.crash.OnShouldGameEnd(CrashHandling.CrashHandlingResult.Continue);
 Cameras("3 ShouldGameEnd Continue");
-Shot();
+s.EnterAgain();
 s.recorder.OnStateChanged(GameStateRecorder.RecorderState.Rewinding);
 Cameras("3 Rewinding");
 

@@ -107,4 +107,10 @@ public class Scene {
 	public void Exit(ActionCameraTriggerController trigger) {
 		trigger.gameObject.SendMessage("OnTriggerExit", vehicle.GetComponent<BoxCollider>());
 	}
+
+	// The vehicle leaves the in-trigger and enters it again, so that it may fire once more.
+	public void EnterAgain() {
+		Exit(inTrigger);
+		Enter(inTrigger);
+	}
 }

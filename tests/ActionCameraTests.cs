@@ -17,11 +17,6 @@ public class ActionCameraTests : SceneTest {
 	Vector3[] ChildPositions(ActionCameraTriggerController trigger) =>
 		trigger.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position).ToArray();
 
-	void EnterAgain() {
-		s.Exit(s.inTrigger);
-		s.Enter(s.inTrigger);
-	}
-
 	[Fact]
 	public void AFastVehicleEnteringStartsAShotFromASavedPosition() {
 		Vector3[] saved = ChildPositions(s.inTrigger);
@@ -38,7 +33,7 @@ public class ActionCameraTests : SceneTest {
 	public void ASlowVehicleOrAnotherLayerStartsNoShot() {
 		s.Send("Start");
 		s.vehicle.Velocity = 0;
-		EnterAgain();
+		s.EnterAgain();
 		s.Exit(s.inTrigger);
 		s.vehicle.Velocity = 10;
 		s.vehicle.gameObject.layer = 0;
@@ -54,7 +49,7 @@ public class ActionCameraTests : SceneTest {
 		s.actionCamera.DisactivateActionCam(false);
 		s.Enter(s.inTrigger);
 		Assert.False(Shooting);
-		EnterAgain();
+		s.EnterAgain();
 		Assert.True(Shooting);
 	}
 
@@ -107,10 +102,10 @@ public class ActionCameraTests : SceneTest {
 		s.Enter(s.inTrigger);
 		s.game.OnLevelLoaded();
 		Assert.False(Shooting);
-		EnterAgain();
+		s.EnterAgain();
 		s.game.OnGameRestart();
 		Assert.False(Shooting);
-		EnterAgain();
+		s.EnterAgain();
 		s.Send("Update");
 		Assert.Equal((newVehicle.transform.position - s.actionCamera.transform.position).normalized, s.actionCamera.transform.forward);
 	}
@@ -124,7 +119,7 @@ public class ActionCameraTests : SceneTest {
 		Assert.Equal(0.8f, Time.timeScale);
 		s.actionCamera.ResetTimeScale();
 		Assert.Equal(1f, Time.timeScale);
-		EnterAgain();
+		s.EnterAgain();
 		s.crash.OnShouldGameEnd(CrashHandling.CrashHandlingResult.Continue);
 		Assert.False(Shooting);
 		Assert.Equal(1f, Time.timeScale);
