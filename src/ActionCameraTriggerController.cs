@@ -56,7 +56,7 @@ public class ActionCameraTriggerController : LevelElement
 					ActionCameraController.Instance.ActivateActionCam ();
 				}
 
-				if (gameObject.name == "Trials_ActionCamOutTrigger") {
+				if (gameObject.name == "Trials_ActionCamOutTrigger" && ActionCameraController.Instance.cam.enabled) {
 					ActionCameraController.Instance.DisactivateActionCam (false);
 				}
 			}
@@ -159,7 +159,7 @@ public class ActionCameraTriggerController : LevelElement
 			disassembledVectors = new float[camerasAmount][];
 		}
 
-		if (camPositions == null || camPositions.Length == 0) {
+		if (camPositions == null || camPositions.Length != camerasAmount) {
 			camPositions = new Vector3[camerasAmount];
 		}
 

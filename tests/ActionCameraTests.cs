@@ -56,7 +56,12 @@ public class ActionCameraTests : SceneTest {
 	[Fact]
 	public void TheCabCameraWinsAndTheOutTriggerHandsItBack() {
 		s.cabCamera.enabled = true;
+		s.carCamera.enabled = false;
 		s.Send("Start");
+		s.Enter(s.outTrigger);
+		Assert.False(s.carCamera.enabled);
+		s.Exit(s.outTrigger);
+		s.carCamera.enabled = true;
 		s.Enter(s.inTrigger);
 		Assert.False(s.cabCamera.enabled);
 		s.Enter(s.outTrigger);
@@ -145,7 +150,9 @@ public class ActionCameraTests : SceneTest {
 		Dictionary<object, object> saved = s.inTrigger.SaveParameters();
 		Assert.Equal(3, saved["cameraAmount"]);
 		Assert.Equal(positions.Select(p => new[] { p.x, p.y, p.z }), (float[][])saved["vectorFloats"]);
-		ActionCameraTriggerController loaded = s.Make("Loaded Trigger").AddComponent<ActionCameraTriggerController>();
+		ActionCameraTriggerController loaded = s.Make("Trials_ActionCamInTrigger").AddComponent<ActionCameraTriggerController>();
+		s.Make("Marker", loaded.transform);
+		loaded.Start();
 		loaded.LoadParameters(saved);
 		DrawBounds[] markers = loaded.GetComponentsInChildren<DrawBounds>();
 		Assert.Equal(positions, markers.Select(m => m.transform.position));
