@@ -37,9 +37,9 @@ public class Ad
 	{
 		// Ids come from construction order, and stored day keys use them, so saved limits follow
 		// creation order rather than the ad name.
-		id = IdPull++;
+		id = NextId++;
 		counter = 0;
-		int indexOfName = name.IndexOfAny( separatos );
+		int indexOfName = name.IndexOfAny( separators );
 
 		if( indexOfName == -1 ) {
 			adName = name;
@@ -189,18 +189,18 @@ public class Ad
 	private int GetPriority()
 	{
 		// "#5" gives 5; "#" with no number, or with an unparsable one, gives 0, the default.
-		int indexOfPercentage = adParams.IndexOf( '#' );
+		int indexOfPriority = adParams.IndexOf( '#' );
 		int priority;
 
-		if( indexOfPercentage == -1 ) {
+		if( indexOfPriority == -1 ) {
 			priority = -1;
 		} else {
-			int indexOfSeparator = adParams.IndexOfAny( separatos, indexOfPercentage+1 );
+			int indexOfSeparator = adParams.IndexOfAny( separators, indexOfPriority+1 );
 			if( indexOfSeparator == -1 )
 				indexOfSeparator = adParams.Length;
 
 			// Each value ends at the next separator, so "#2@x" parses "2".
-			if( !int.TryParse( adParams.Substring( indexOfPercentage + 1, indexOfSeparator - indexOfPercentage - 1 ), out priority ) )
+			if( !int.TryParse( adParams.Substring( indexOfPriority + 1, indexOfSeparator - indexOfPriority - 1 ), out priority ) )
 				priority = 0;
 		}
 
@@ -215,7 +215,7 @@ public class Ad
 		if( indexOfForever == -1 ) {
 			return false;
 		} else {
-			int indexOfSeparator = adParams.IndexOfAny( separatos, indexOfForever + 1 );
+			int indexOfSeparator = adParams.IndexOfAny( separators, indexOfForever + 1 );
 			if( indexOfSeparator == -1 )
 				indexOfSeparator = adParams.Length;
 
@@ -232,24 +232,24 @@ public class Ad
 
 	bool GetAlwaysMoreGames()
 	{
-		int indexOfProbability = adParams.IndexOf('$');
+		int indexOfAlwaysMoreGames = adParams.IndexOf('$');
 
-		return !(indexOfProbability == -1);
+		return !(indexOfAlwaysMoreGames == -1);
 	}
 
 	private string GetLocation ()
 	{
-		int indexOfPercentage = adParams.IndexOf( '@' );
+		int indexOfLocation = adParams.IndexOf( '@' );
 		string location ;
 
-		if( indexOfPercentage == -1 ) {
+		if( indexOfLocation == -1 ) {
 			location = string.Empty;
 		} else {
-			int indexOfSeparator = adParams.IndexOfAny( separatos, indexOfPercentage+1 );
+			int indexOfSeparator = adParams.IndexOfAny( separators, indexOfLocation+1 );
 			if( indexOfSeparator == -1 )
 				indexOfSeparator = adParams.Length;
 
-			location = adParams.Substring( indexOfPercentage + 1, indexOfSeparator - indexOfPercentage - 1 );
+			location = adParams.Substring( indexOfLocation + 1, indexOfSeparator - indexOfLocation - 1 );
 		}
 
 		return location ;
@@ -264,7 +264,7 @@ public class Ad
 		if( indexOfPercentage == -1 ) {
 			percentage = 0f;
 		} else {
-			int indexOfSeparator = adParams.IndexOfAny( separatos, indexOfPercentage+1 );
+			int indexOfSeparator = adParams.IndexOfAny( separators, indexOfPercentage+1 );
 			if( indexOfSeparator == -1 )
 				indexOfSeparator = adParams.Length;
 			
@@ -299,7 +299,7 @@ public class Ad
 			if( indexOfAlternativeSymbol2 == -1 ) {
 				alternatives[ i ] = string.Empty;
 			} else {
-				int indexOfSeparator = adParams.IndexOfAny( separatos, indexOfAlternativeSymbol2 + 1 );
+				int indexOfSeparator = adParams.IndexOfAny( separators, indexOfAlternativeSymbol2 + 1 );
 				if( indexOfSeparator == -1 )
 					indexOfSeparator = adParams.Length;
 
@@ -325,8 +325,8 @@ public class Ad
 	    get { return !string.IsNullOrEmpty(Name); }
 	}
 
-	private static readonly char[] separatos = 
+	private static readonly char[] separators = 
 		new char[] { '!', '@', '#', '$', '%', '^', '&', '*', '|', '?', '+', '=' };
 
-	private static int IdPull = 0;
+	private static int NextId = 0;
 }
