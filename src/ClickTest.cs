@@ -38,11 +38,10 @@ public class ClickTest : MonoBehaviour, IPointerDownHandler ,IPointerUpHandler {
             //ButtonCommand脚本
             ButtonCommand tmpButton = hit.collider.gameObject.GetComponent<ButtonCommand>();
             if (tmpButton != null && tmpButton.enabled) {//不等于null，并且处于Enable状态
-                if (tmpButton != null && tmpButton.Niu_ButtonDown != null) tmpButton.Niu_ButtonDown(tmpButton.button);
+                if (tmpButton.Niu_ButtonDown != null) tmpButton.Niu_ButtonDown(tmpButton.button);
             }
             ObserverCollider tmpObserverCollider = hit.collider.gameObject.GetComponent<ObserverCollider>();
             if (tmpObserverCollider != null) tmpObserverCollider.OnTouchDown(new ObserverTouch(0));
-            Pedal tmpPedal = hit.collider.gameObject.GetComponent<Pedal>();
         }
         else {
             print("没有点击到物体");
@@ -61,7 +60,7 @@ public class ClickTest : MonoBehaviour, IPointerDownHandler ,IPointerUpHandler {
             //ButtonCommand脚本
             ButtonCommand tmpButton = hit.collider.gameObject.GetComponent<ButtonCommand>();
             if (tmpButton != null && tmpButton.enabled) {//不等于null，并且处于Enable状态
-                if (tmpButton != null && tmpButton.Niu_ButtonUp != null)tmpButton.Niu_ButtonUp(tmpButton.button);
+                if (tmpButton.Niu_ButtonUp != null)tmpButton.Niu_ButtonUp(tmpButton.button);
             }
             ObserverCollider tmpObserverCollider = hit.collider.gameObject.GetComponent<ObserverCollider>();
             // Release only reaches ObserverCollider on the same collider that is under the pointer
