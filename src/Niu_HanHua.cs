@@ -27,8 +27,8 @@ public class Niu_HanHua : MonoBehaviour
         int count = 0;
         int HanHuaCount = 0;
         print("遍历场景物体");
-        Transform[] FindObjectLight = GetComponentsInChildren<Transform>();
-        foreach (Transform t in FindObjectLight)
+        Transform[] transforms = GetComponentsInChildren<Transform>();
+        foreach (Transform t in transforms)
         {
             if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<exSpriteFont>() && t.gameObject.GetComponent<exSpriteFont>().enabled)
             {
@@ -43,7 +43,7 @@ public class Niu_HanHua : MonoBehaviour
                 {
                     // A first child whose name contains 未汉化 opts this label out.
                     if (t.GetComponentsInChildren<Transform>(true).Length > 1 && t.GetChild(0).name.Contains("未汉化")) continue;
-                    if (textWork(ref str, ref go))
+                    if (TryTranslate(ref str, ref go))
                     {
                         HanHuaCount++;
                         Debug.LogError("找到未汉化对象并已汉化：" + t.gameObject.name + "\n译文：" + str + "\n原文：" + t.gameObject.GetComponent<exSpriteFont>().text);
@@ -71,13 +71,13 @@ public class Niu_HanHua : MonoBehaviour
         }
         return true;
     }
-    bool textWork(ref string str, ref GameObject _TextMesh)
+    bool TryTranslate(ref string str, ref GameObject template)
     {
         switch (str)
         {
             case "DRIVE":
                 str = "驾驶";
-                _TextMesh = Niu_TextMesh[0];
+                template = Niu_TextMesh[0];
                 return true;
             default:
                 return false;

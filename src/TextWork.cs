@@ -9,8 +9,8 @@ public class TextWork : MonoBehaviour
     {
         // Records each distinct label text in ClickTest's list; needs ClickTest.instance and its
         // list to exist before this Awake runs.
-        exSpriteFont myStr = GetComponentInChildren<exSpriteFont>();
-        string str = myStr.text;
+        exSpriteFont label = GetComponentInChildren<exSpriteFont>();
+        string str = label.text;
         print("检测到字符：" + str);
         if (!ClickTest.instance.textList.Contains(str)) ClickTest.instance.textList.Add(str);
     }

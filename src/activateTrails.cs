@@ -10,16 +10,16 @@ public class activateTrails : MonoBehaviour
         //Loop from 0 to the length of the emitters array, thus going through the array.
         if (FlyScript.wingTrails)
         {
-            foreach (ParticleEmitter i in emitters)
+            foreach (ParticleEmitter emitter in emitters)
             {
-                i.enabled = true;
+                emitter.enabled = true;
             }
         }
         else
         {
-            foreach (ParticleEmitter i in emitters)
+            foreach (ParticleEmitter emitter in emitters)
             {
-                i.enabled = false;
+                emitter.enabled = false;
             }
         }
     }
