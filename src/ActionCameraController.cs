@@ -62,9 +62,9 @@ public class ActionCameraController : MonoBehaviour {
 		}
 	}
 
-	void HandleStateChanged (global::GameStateRecorder.RecorderState obj)
+	void HandleStateChanged (GameStateRecorder.RecorderState state)
 	{	
-		if (obj == GameStateRecorder.RecorderState.Rewinding && cam.enabled) {
+		if (state == GameStateRecorder.RecorderState.Rewinding && cam.enabled) {
 			DisactivateActionCam(true);
 		}
 	}
@@ -109,8 +109,8 @@ public class ActionCameraController : MonoBehaviour {
 
 	public void ActivateActionCam()
 	{
-		if (ParkingGame.Cameras.CameraSettingsManager.Instance.CarCamera.camera.enabled) {
-			deactivatedCam = ParkingGame.Cameras.CameraSettingsManager.Instance.CarCamera.camera;
+		if (CameraSettingsManager.Instance.CarCamera.camera.enabled) {
+			deactivatedCam = CameraSettingsManager.Instance.CarCamera.camera;
 		}
 
 		// Cab camera wins when both are enabled, since it is checked last.

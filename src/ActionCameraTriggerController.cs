@@ -80,7 +80,7 @@ public class ActionCameraTriggerController : LevelElement
 	{
 		for (int i = 0; i < spawnedCameraPositionObjects.Count; i++) {
 			// DestroyImmediate so the markers are gone before new ones are made in the same call.
-			DestroyImmediate (spawnedCameraPositionObjects [i].gameObject);
+			DestroyImmediate (spawnedCameraPositionObjects [i]);
 
 		}
 		spawnedCameraPositionObjects.Clear ();
